@@ -1,6 +1,6 @@
 using System.Linq;
 using System.Windows.Threading;
-using Teldetix.Constants;
+using static Teldetix.Constants;
 using Teldetix.Ntable.CrossBreakManager;
 using Teldetix.Utils;
 

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Teldetix.Constants;
+using static Teldetix.Constants;
 using Teldetix.Utils;
 
 namespace Teldetix.Ntable.Export {

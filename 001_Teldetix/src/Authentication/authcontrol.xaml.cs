@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Contracts;
+using Teldetix.Contracts;
 using Teldetix.Utils;
 
 

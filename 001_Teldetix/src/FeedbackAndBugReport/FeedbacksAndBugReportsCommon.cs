@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Teldetix.Contracts;
 using System.Windows.Media.Imaging;
 using Teldetix.Controls;
-using Teldetix.Forms.Properties;
 using MessageBox = System.Windows.MessageBox;
 
 namespace Teldetix.FeedbackAndBugReport

@@ -1,4 +1,3 @@
-using Teldetix.Forms.Properties;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;

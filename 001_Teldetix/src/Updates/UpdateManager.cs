@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Forms;
 using Teldetix.Contracts;
 using Teldetix.Controls;
-using Teldetix.Forms.Properties;
 using MessageBox = System.Windows.MessageBox;
 
 namespace Teldetix.Updates

@@ -6,7 +6,7 @@ using System.Windows.Forms.Integration;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Forms;
-using Teldetix.AddIn;
+using App = Teldetix.AddIn;
 using Teldetix.Utils;
 
 namespace Teldetix.Controls

@@ -10,10 +10,10 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using Microsoft.Office.Tools;
 using Teldetix;
-using Teldetix.AddIn;
+using App = Teldetix.AddIn;
 using Teldetix.Wpf;
 using Teldetix.Utils;
-using OverlayDialog = Teldetix.AddIn.OverlayDialog;
+using OverlayDialog = Teldetix.Controls.OverlayDialog;
 using SizeF = System.Drawing.SizeF;
 using Size = System.Drawing.Size;
 using Brushes = System.Windows.Media.Brushes;
@@ -106,7 +106,7 @@ namespace Teldetix.Controls
 
         public event Action TaskPaneClosed;
 
-        public void Show(object window)
+        public void Show(object window = null)
         {
             // Reopens at the dock position saved when the pane was last removed, or at the right
             // the first time.

@@ -28,7 +28,7 @@ namespace NtableSetup {
 
 		private void Wizard_Completed(object sender, EventArgs e) {
             if (Setup.CreateShortcut) {
-                Setup.CreateShortcut("Launcher.exe");
+                Setup.CreateDesktopShortcut("Launcher.exe");
             }
 
             if (Setup.AsProVersion) {

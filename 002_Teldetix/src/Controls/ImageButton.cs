@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace Teldetix.Controls
+{
+    public class ImageButton : Button
+    {
+    }
+}

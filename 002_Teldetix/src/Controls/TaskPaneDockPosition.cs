@@ -1,0 +1,11 @@
+namespace Teldetix.Controls
+{
+    public enum TaskPaneDockPosition
+    {
+        Left,
+        Right,
+        Bottom,
+        Top,
+        Float
+    }
+}

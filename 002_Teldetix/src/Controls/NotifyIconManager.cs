@@ -27,5 +27,14 @@ namespace Teldetix.Controls
             Trace.TraceInformation("Balloon: {0}: {1}", title, text);
             _notifyIcon.ShowBalloonTip(timeout, title, text, icon);
         }
+
+        /// <summary>
+        /// Takes the icon out of the taskbar, as the add-in shuts down.
+        /// </summary>
+        public static void Close()
+        {
+            _notifyIcon?.Dispose();
+            _notifyIcon = null;
+        }
     }
 }

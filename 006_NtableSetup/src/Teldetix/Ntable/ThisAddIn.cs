@@ -43,6 +43,7 @@ namespace Teldetix.Ntable
 
         private void ThisAddIn_Shutdown(object sender, EventArgs e)
         {
+            AddIn.ExecSafe(NotifyIconManager.Close);
         }
 
         protected override IRibbonExtensibility CreateRibbonExtensibilityObject()

@@ -115,6 +115,10 @@ namespace Teldetix.Tests
             Assert.Equal(new[] { "Sheet1", "Totals", "Sheet3" }, selection.Registries.Select(r => r.Title));
             Assert.False(selection.Registries[2].TitleWasChanged);
             Assert.True(selection.Registries[1].TitleWasChanged);
+
+            selection.CurrentRegistry.Remove();
+            Assert.Null(selection.CurrentRegistry);
+            Assert.False(source.CanBeAddedToExport);
         }
 
         [Fact]
@@ -167,6 +171,10 @@ namespace Teldetix.Tests
             Assert.True(age.IsMissing);
             Assert.True(age.Visible);
             Assert.False(reopened.CrossBreakSelection.CanBeExported);
+
+            reopened.CrossBreakSelection.AddNewRegistry();
+            reopened.CrossBreakSelection.Registries[0].Remove();
+            Assert.True(reopened.CrossBreakSelection.CanBeExported);
         }
 
         [Fact]

@@ -8,11 +8,18 @@ namespace Teldetix.Controls
         protected override void OnItemContainerStyleChanged(System.Windows.Style oldItemContainerStyle, System.Windows.Style newItemContainerStyle)
         {
             base.OnItemContainerStyleChanged(oldItemContainerStyle, newItemContainerStyle);
-            // The handler is added to the style passed in, so a null style would throw here; each
-            // style change adds one more Loaded setter and one more wheel subscription.
+            // A cleared style takes no setter. A sealed one cannot take it, so an open style based on
+            // it is set instead, and this runs again for that one.
+            if (newItemContainerStyle == null)
+                return;
+            if (newItemContainerStyle.IsSealed)
+            {
+                SetCurrentValue(ItemContainerStyleProperty, new System.Windows.Style(newItemContainerStyle.TargetType, newItemContainerStyle));
+                return;
+            }
             newItemContainerStyle.Setters.Add(new System.Windows.EventSetter(System.Windows.Controls.TreeViewItem.LoadedEvent, new System.Windows.RoutedEventHandler(TreeViewItem_Loaded)));
-            // Every style change subscribes again, so the same wheel event can be re-raised once
-            // per subscription.
+            // Subscribed once, however often the style changes.
+            this.PreviewMouseWheel -= TreeView_PreviewMouseWheel;
             this.PreviewMouseWheel += TreeView_PreviewMouseWheel;
         }
         private void TreeViewItem_Loaded(object sender, System.Windows.RoutedEventArgs e)

@@ -112,6 +112,12 @@ namespace Teldetix.Ntable.Export {
 		private void Item_RemoveRequest(Registry item) {
 			var index = Registries.IndexOf(item);
 			Registries.Remove(item);
+			// A removed current sheet leaves no sheet current, and the export flag is worked out
+			// again without the removed sheet.
+			if (CurrentRegistry == item) {
+				CurrentRegistry = null;
+			}
+			Item_ContainsMissingItemsChanged();
 			// Later default-named sheets move down by one. Removing Sheet2 of three renames Sheet3
 			// to Sheet2. The flag is reset after the rename because the Title setter sets it.
 			for (var i = index; i < Registries.Count; i++) {

@@ -170,7 +170,9 @@ namespace Teldetix.FeedbackAndBugReport
                 var enc = new PngBitmapEncoder();
                 enc.Frames.Add(BitmapFrame.Create(bitmapsource));
                 enc.Save(outStream);
-                return new Bitmap(outStream);
+                // A copy, because a bitmap read from a stream needs that stream for its whole life.
+                using (var bitmap = new Bitmap(outStream))
+                    return new Bitmap(bitmap);
             }
         }
     }

@@ -35,6 +35,7 @@ namespace Teldetix.Controls
         private bool _refocus;
         private TaskPanePosition _lastTaskPanePosition;
         private bool _dontSkipGotFocus = true;
+        private Action<object> _windowActivateHandler;
 
         protected EmbeddedTaskPane()
         {
@@ -191,7 +192,7 @@ namespace Teldetix.Controls
             if (App.IsOffice1316)
                 AdjustFloatingTaskPane(initSize, addBorderToSize);
             else if (DeltaWidthAndHeithIsInited)
-                AdjustFloatingTaskPane(initSize, true);
+                AdjustFloatingTaskPane(initSize, addBorderToSize);
             else
                 AdjustFloatingTaskPane(initSize, false);
         }
@@ -341,6 +342,8 @@ namespace Teldetix.Controls
             // destroy the child window handle.
             _dockableControl.Detach();
             _taskPane.DockPositionChanged -= TaskPane_DockPositionChanged;
+            App.WindowActivate -= _windowActivateHandler;
+            _windowActivateHandler = null;
             CustomTaskPanes.Remove(_taskPane);
             // The previous ScreenUpdating value is restored even when it was false.
             Util.ScreenUpdating = screenUpdating;
@@ -393,6 +396,7 @@ namespace Teldetix.Controls
                     if (Visible && window == _taskPane.Window)
                     {
                         App.WindowActivate -= method;
+                        _windowActivateHandler = null;
                         // Focus moves later on the main thread, after the WindowActivate handlers
                         // have returned.
                         App.ExecAsync(() =>
@@ -407,6 +411,9 @@ namespace Teldetix.Controls
                         });
                     }
                 };
+            // Only the latest handler waits; one left from an earlier focus loss is removed.
+            App.WindowActivate -= _windowActivateHandler;
+            _windowActivateHandler = method;
             App.WindowActivate += method;
         }
 
@@ -465,8 +472,8 @@ namespace Teldetix.Controls
         {
             get
             {
-                // Before any pane exists the position reads as Float.
-                if (_taskPane == null)
+                // Before any pane exists, or once it was removed, the position reads as Float.
+                if (!TaskPaneExists)
                     return TaskPaneDockPosition.Float;
                 switch (GetProperty<MsoCTPDockPosition>("DockPosition"))
                 {

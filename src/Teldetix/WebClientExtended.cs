@@ -26,8 +26,8 @@ namespace Teldetix
 		public static T1 PostAsXml<T1, T2>(string url, T2 data) where T1 : class where T2 : class
 		{
 			MemoryStream dataStream = new MemoryStream();
-			DataContractSerializer serializer2 = new DataContractSerializer(typeof(T2));
-			serializer2.WriteObject(dataStream, data);
+			DataContractSerializer requestSerializer = new DataContractSerializer(typeof(T2));
+			requestSerializer.WriteObject(dataStream, data);
 
 			using(var client = new WebClientExtended())
 			{
@@ -39,8 +39,8 @@ namespace Teldetix
 				byte[] ret = client.UploadData(url, dataStream.ToArray());
 				ContractLinq.AssumeNotNull(ret, null);
 
-				DataContractSerializer serializer = new DataContractSerializer(typeof(T1));
-				return (T1)ContractLinq.AssumeType<T1>(serializer.ReadObject(new MemoryStream(ret)));
+				DataContractSerializer responseSerializer = new DataContractSerializer(typeof(T1));
+				return (T1)ContractLinq.AssumeType<T1>(responseSerializer.ReadObject(new MemoryStream(ret)));
 			}
 		}
 	}

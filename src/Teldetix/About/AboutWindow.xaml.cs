@@ -14,10 +14,10 @@ namespace Teldetix.About
 
             // The bitmap source is built inside the using block, while the icon handle is still
             // valid.
-            using (var myIcon = new System.Drawing.Icon(Constants.Icon, new System.Drawing.Size(48, 48)))
+            using (var icon = new System.Drawing.Icon(Constants.Icon, new System.Drawing.Size(48, 48)))
             {
                 ImageOfProgram.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(
-                    myIcon.Handle,
+                    icon.Handle,
                     Int32Rect.Empty,
                     System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
             }

@@ -19,7 +19,7 @@ namespace Teldetix.Authentication
         /// <summary>
         /// Lets the user start typing at once.
         /// </summary>
-        private void Window_Loaded(object sender, RoutedEventArgs e)
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             TextBoxKey.Focus();
         }

@@ -6,7 +6,6 @@ using System.Windows.Forms.Integration;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Forms;
-using App = Teldetix.AddIn;
 using Teldetix.Utils;
 
 namespace Teldetix.Controls
@@ -33,7 +32,7 @@ namespace Teldetix.Controls
 
         public void InitElementHostHackIfNeed()
         {
-            if (App.IsOffice1316)
+            if (AddIn.IsOffice1316)
             {
                 var elementHost = new ElementHost {Width = 9000, Height = 1, BackColorTransparent = true};
                 this.Controls.Add(elementHost);

@@ -9,12 +9,8 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using Microsoft.Office.Tools;
-using Teldetix;
-using App = Teldetix.AddIn;
 using Teldetix.Wpf;
 using Teldetix.Utils;
-using OverlayDialog = Teldetix.Controls.OverlayDialog;
-using SizeF = System.Drawing.SizeF;
 using Size = System.Drawing.Size;
 using Brushes = System.Windows.Media.Brushes;
 using FontFamily = System.Windows.Media.FontFamily;
@@ -77,7 +73,7 @@ namespace Teldetix.Controls
 
         private void EmbeddedWindow_KeyDown(object sender, KeyEventArgs e)
         {
-            App.ExecSafe(() =>
+            AddIn.ExecSafe(() =>
             {
                 if (e.Key == Key.Escape && CloseOnEscape)
                     CloseTaskPane();
@@ -160,7 +156,7 @@ namespace Teldetix.Controls
                 System.Windows.Forms.Application.DoEvents();
                 _dockableControl.Attach(this);
                 System.Windows.Forms.Application.DoEvents();
-                WinApi.SetForegroundWindow(App.Hwnd);
+                WinApi.SetForegroundWindow(AddIn.Hwnd);
             }
             else
                 _taskPane.Visible = true;
@@ -172,7 +168,7 @@ namespace Teldetix.Controls
             // border is added only on a first opening.
             bool addBorderToSize = _lastTaskPanePosition == null;
             // Для некоторых версий Word это нужно делать после первой отрисовки, иначе будет широкий пустой border.
-            if (!App.IsOffice1316 && !DeltaWidthAndHeithIsInited)
+            if (!AddIn.IsOffice1316 && !DeltaWidthAndHeightIsInited)
             {
                 // The handler removes itself, so the adjustment with the border runs once, on the
                 // first resize after showing.
@@ -189,9 +185,9 @@ namespace Teldetix.Controls
             _taskPane.Visible = true;
             _dockableControl.InitElementHostHackIfNeed();
 
-            if (App.IsOffice1316)
+            if (AddIn.IsOffice1316)
                 AdjustFloatingTaskPane(initSize, addBorderToSize);
-            else if (DeltaWidthAndHeithIsInited)
+            else if (DeltaWidthAndHeightIsInited)
                 AdjustFloatingTaskPane(initSize, addBorderToSize);
             else
                 AdjustFloatingTaskPane(initSize, false);
@@ -215,7 +211,7 @@ namespace Teldetix.Controls
         /// The deltas are static, shared by all panes and measured once per process; zero means
         /// unmeasured, so a real zero delta is measured again on every call.
         /// </summary>
-        private static bool DeltaWidthAndHeithIsInited => _deltaWidth != 0 && _deltaHeight != 0;
+        private static bool DeltaWidthAndHeightIsInited => _deltaWidth != 0 && _deltaHeight != 0;
 
         private void AdjustFloatingTaskPane(Size initSize, bool addBorderToSize)
         {
@@ -223,7 +219,7 @@ namespace Teldetix.Controls
 
             if (addBorderToSize)
             {
-                if (!DeltaWidthAndHeithIsInited)
+                if (!DeltaWidthAndHeightIsInited)
                 {
                     // Border size is the pane's outer size minus the hosted control, e.g. pane
                     // 320x500 and control 300x460 give 20 and 40.
@@ -297,8 +293,8 @@ namespace Teldetix.Controls
             // without a window.
             if (window != null)
                 _taskPane = CustomTaskPanes.Add(_dockableControl, Title, window);
-            else if (App.ActiveWindow != null)
-                _taskPane = CustomTaskPanes.Add(_dockableControl, Title, App.ActiveWindow);
+            else if (AddIn.ActiveWindow != null)
+                _taskPane = CustomTaskPanes.Add(_dockableControl, Title, AddIn.ActiveWindow);
             else
                 _taskPane = CustomTaskPanes.Add(_dockableControl, Title);
             SetProperty("DockPositionRestrict", MsoCTPDockPositionRestrict.msoCTPDockPositionRestrictNoHorizontal);
@@ -342,7 +338,7 @@ namespace Teldetix.Controls
             // destroy the child window handle.
             _dockableControl.Detach();
             _taskPane.DockPositionChanged -= TaskPane_DockPositionChanged;
-            App.WindowActivate -= _windowActivateHandler;
+            AddIn.WindowActivate -= _windowActivateHandler;
             _windowActivateHandler = null;
             CustomTaskPanes.Remove(_taskPane);
             // The previous ScreenUpdating value is restored even when it was false.
@@ -353,7 +349,7 @@ namespace Teldetix.Controls
         {
             // Only Word and Excel get a hook; other programs get none.
             var source = PresentationSource.FromVisual(this) as HwndSource;
-            switch (App.OfficeProgramName)
+            switch (AddIn.OfficeProgramName)
             {
                 case "Word":
                     source?.AddHook(MdiFormWndProcWord);
@@ -395,13 +391,13 @@ namespace Teldetix.Controls
                     // removes itself.
                     if (Visible && window == _taskPane.Window)
                     {
-                        App.WindowActivate -= method;
+                        AddIn.WindowActivate -= method;
                         _windowActivateHandler = null;
                         // Focus moves later on the main thread, after the WindowActivate handlers
                         // have returned.
-                        App.ExecAsync(() =>
+                        AddIn.ExecAsync(() =>
                         {
-                            App.ExecSafeInMainThread(() =>
+                            AddIn.ExecSafeInMainThread(() =>
                             {
                                 Word_RaiseTaskPaneGotFocusIfNeed();
                                 _dockableControl.Focus();
@@ -412,9 +408,9 @@ namespace Teldetix.Controls
                     }
                 };
             // Only the latest handler waits; one left from an earlier focus loss is removed.
-            App.WindowActivate -= _windowActivateHandler;
+            AddIn.WindowActivate -= _windowActivateHandler;
             _windowActivateHandler = method;
-            App.WindowActivate += method;
+            AddIn.WindowActivate += method;
         }
 
         private IntPtr MdiFormWndProcExcel(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
@@ -452,7 +448,7 @@ namespace Teldetix.Controls
         private void Word_RaiseTaskPaneGotFocusIfNeed()
         {
             // Raised at most once between two focus losses.
-            if (App.OfficeProgramName == "Word" && _dontSkipGotFocus)
+            if (AddIn.OfficeProgramName == "Word" && _dontSkipGotFocus)
             {
                 Word_TaskPaneGotFocus?.Invoke();
                 _dontSkipGotFocus = false;

@@ -21,7 +21,7 @@ namespace Teldetix.FeedbackAndBugReport
 
         private void ButtonTakeScreenshot_Click(object sender, RoutedEventArgs e)
         {
-            AddIn.ExecSafe(Model.LauchSnippingToolsOrTakeScreenshot);
+            AddIn.ExecSafe(Model.LaunchSnippingToolOrTakeScreenshot);
         }
 
         private void ButtonPasteImage_Click(object sender, RoutedEventArgs e)

@@ -63,7 +63,7 @@ namespace Teldetix.FeedbackAndBugReport
         /// <summary>
         /// Takes a picture of the whole primary screen.
         /// </summary>
-        public void LauchSnippingToolsOrTakeScreenshot()
+        public void LaunchSnippingToolOrTakeScreenshot()
         {
             var bounds = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
             using (var bitmap = new Bitmap(bounds.Width, bounds.Height))

@@ -14,10 +14,10 @@ namespace Teldetix.Updates
         {
             InitializeComponent();
             Title = $"{AddIn.ProgramName} Update Check";
-            using (var iconStream = new System.Drawing.Icon(Constants.Icon,
+            using (var icon = new System.Drawing.Icon(Constants.Icon,
                        new System.Drawing.Size(48, 48)))
                 ImageOfProgram.Source = Imaging.CreateBitmapSourceFromHIcon(
-                    iconStream.Handle,
+                    icon.Handle,
                     Int32Rect.Empty,
                     BitmapSizeOptions.FromEmptyOptions());
         }

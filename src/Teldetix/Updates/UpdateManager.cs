@@ -139,12 +139,12 @@ namespace Teldetix.Updates
 
             var url = updateValues.UpdateUrl;
             var path = Path.GetTempFileName();
-            var path2 = path + ".exe";
-            File.Move(path, path2);
+            var installerPath = path + ".exe";
+            File.Move(path, installerPath);
             var webClient = new WebClientExtended();
 
-            webClient.DownloadFile(url, path2);
-            return path2;
+            webClient.DownloadFile(url, installerPath);
+            return installerPath;
         }
 
         private static UpdateValues CheckingProcess(bool showNotifyIconMessageOnSuccess)

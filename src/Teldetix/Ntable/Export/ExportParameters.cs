@@ -73,7 +73,7 @@ namespace Teldetix.Ntable.Export {
 		internal void Paste(List<string[]> cells, int rowIndex, int columnIndex) {
 		    // If any pasted row has two or more cells, each row sets its label and then its value.
 		    // Otherwise the single column goes to the label or the value depending on columnIndex.
-		    var hasFour4Columns = cells.Any(row => row.Length > 1);
+		    var hasTwoColumns = cells.Any(row => row.Length > 1);
 			for (var i = 0; i < cells.Count; i++) {
 				// Rows are appended one at a time as the loop reaches the end, so the index never
 				// skips past the count.
@@ -81,7 +81,7 @@ namespace Teldetix.Ntable.Export {
 					ProjectInfoItems.Add(new ProjectInfoItem());
 				}
 				var item = ProjectInfoItems[rowIndex + i];
-			    if (hasFour4Columns) {
+			    if (hasTwoColumns) {
 			        item.Field = cells[i][0];
 			        if (cells[i].Length > 1) {
 			            item.Value = cells[i][1];

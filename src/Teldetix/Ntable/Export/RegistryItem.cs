@@ -68,7 +68,7 @@ namespace Teldetix.Ntable.Export {
             var childs = savedRegistryItem.AllChildItems;
             // Keyed by skeleton instance; Add throws if AllChildItems yields the same skeleton
             // twice.
-            var missingFlags = new Dictionary<ItemSkeleton, RegistryItem>();
+            var restoredItems = new Dictionary<ItemSkeleton, RegistryItem>();
             foreach (ItemSkeleton child in childs)
             {
                 RegistryItem current = null;
@@ -82,13 +82,13 @@ namespace Teldetix.Ntable.Export {
                 }
                 if (current != null)
                 {
-                    missingFlags.Add(child, current);
+                    restoredItems.Add(child, current);
                 }
             }
 
             // Found items are detached from the copied tree before their saved visibility is
             // applied. Placeholders are new, so there is nothing to detach them from.
-            foreach (var kvp in missingFlags)
+            foreach (var kvp in restoredItems)
             {
                 if (!kvp.Value.IsMissing)
                 {
@@ -111,10 +111,10 @@ namespace Teldetix.Ntable.Export {
             {
                 foreach (ItemSkeleton savedItem in savedRegistryItem.Items)
                 {
-                    if (missingFlags.ContainsKey(savedItem))
+                    if (restoredItems.ContainsKey(savedItem))
                     {
-                        Tree.Items.Add(missingFlags[savedItem]);
-                        SetItem(missingFlags[savedItem], savedItem, missingFlags);
+                        Tree.Items.Add(restoredItems[savedItem]);
+                        SetItem(restoredItems[savedItem], savedItem, restoredItems);
                     }
                 }
             }

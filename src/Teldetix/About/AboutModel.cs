@@ -168,10 +168,9 @@ namespace Teldetix.About
         {
             AddIn.ExecSafe(() =>
             {
-                char keyChar;
                 // The virtual-key code is stored as a char, so modifiers and case are not
                 // distinguished.
-                _currentSequence.Add(keyChar = (char)KeyInterop.VirtualKeyFromKey(key));
+                _currentSequence.Add((char)KeyInterop.VirtualKeyFromKey(key));
 
                 foreach (var pair in SpecialKeySequences)
                 {

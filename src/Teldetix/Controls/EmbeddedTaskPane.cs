@@ -91,8 +91,8 @@ namespace Teldetix.Controls
                     for (int i = 0; i < VisualTreeHelper.GetChildrenCount(obj); i++)
                     {
                         DependencyObject child = VisualTreeHelper.GetChild(obj, i);
-                        if (child is OverlayDialog)
-                            dialogs.Add((OverlayDialog)child);
+                        if (child is OverlayDialog dialog)
+                            dialogs.Add(dialog);
                         dialogs.AddRange(findOverlayDialogs(child));
                     }
                     return dialogs;
@@ -275,12 +275,11 @@ namespace Teldetix.Controls
 
             Func<double, int> toIntWithDpi = size => (int)(size*_dpi/96d); // Dependent on DPI
 
-            var newSize = new Size
+            return new Size
             {
                 Width = toIntWithDpi(width),
                 Height = toIntWithDpi(height)
             };
-            return newSize;
         }
 
         private void CreateTaskPane(object window)

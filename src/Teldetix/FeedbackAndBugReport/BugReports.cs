@@ -29,17 +29,14 @@ namespace Teldetix.FeedbackAndBugReport
         {
             var bugReportFormModel = (BugReportFormModel)_model;
 
-            var imgCnv = new ImageConverter();
-            var inArray = (byte[])imgCnv.ConvertTo(BitmapSourceToBitmap(_model.Screenshot), typeof(byte[]));
-
-
+            var screenshotData = (byte[])new ImageConverter().ConvertTo(BitmapSourceToBitmap(_model.Screenshot), typeof(byte[]));
 
             return new BugReport
             {
                 Message = _model.Message,
                 Email = _model.Email,
                 SendMeCopy = _model.SendMeCopy,
-                ScreenshotData = inArray,
+                ScreenshotData = screenshotData,
                 ExceptionWrapper = new SerializableExceptionWrapper(bugReportFormModel.Exception),
                 GeneralInfo = AddIn.GeneralInfo
             };

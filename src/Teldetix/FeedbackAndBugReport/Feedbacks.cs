@@ -35,14 +35,13 @@ namespace Teldetix.FeedbackAndBugReport
             else if (feedbackFormModel.ConfusedSmileIsChecked)
                 rating = Feedback.RatingEnum.Medium;
 
-            var imgCnv = new ImageConverter();
-            var inArray = (byte[])imgCnv.ConvertTo(BitmapSourceToBitmap(_model.Screenshot), typeof(byte[]));
+            var screenshotData = (byte[])new ImageConverter().ConvertTo(BitmapSourceToBitmap(_model.Screenshot), typeof(byte[]));
             return new Feedback
             {
                 Message = _model.Message,
                 Email = _model.Email,
                 SendMeCopy = _model.SendMeCopy,
-                ScreenshotData = inArray,
+                ScreenshotData = screenshotData,
                 Rating = rating,
                 GeneralInfo = AddIn.GeneralInfo
             };

@@ -137,13 +137,12 @@ namespace Teldetix.Updates
             if (updateValues?.UpdateUrl == null)
                 return null;
 
-            var url = updateValues.UpdateUrl;
             var path = Path.GetTempFileName();
             var installerPath = path + ".exe";
             File.Move(path, installerPath);
             var webClient = new WebClientExtended();
 
-            webClient.DownloadFile(url, installerPath);
+            webClient.DownloadFile(updateValues.UpdateUrl, installerPath);
             return installerPath;
         }
 
@@ -153,12 +152,11 @@ namespace Teldetix.Updates
 
             if (showNotifyIconMessageOnSuccess && result.HasNewVersion)
             {
-                var newVersion = result.NewVersion;
                 AddIn.ExecSafeAsyncInMainThread(
                     () =>
                         NotifyIconManager.NotifyTaskbar(
                             $"A new version of {AddIn.ProgramName} is available",
-                            $"Your current version: {AddIn.Version}{Environment.NewLine}The new version: {newVersion}. Click here to install the update.",
+                            $"Your current version: {AddIn.Version}{Environment.NewLine}The new version: {result.NewVersion}. Click here to install the update.",
                             ToolTipIcon.Info,
                             10000,
                             () => ShowModel(result)));

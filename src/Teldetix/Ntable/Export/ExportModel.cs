@@ -49,8 +49,7 @@ namespace Teldetix.Ntable.Export {
 				Registries = CrossBreakSelection.Registries.Select(r => r.Skeleton).ToArray(),
 				PrintOptions = PrintOptions.Skeleton
 			};
-			var code = UtilSerialization.SerializeDataContract(data);
-			_exportEngine.WriteDataToSettings(code);
+			_exportEngine.WriteDataToSettings(UtilSerialization.SerializeDataContract(data));
 		}
 
 		public ExportParameters ExportParameters { get; }

@@ -22,18 +22,18 @@ namespace Teldetix.Ntable.Export {
         public RegistryItem(BaseItem otherItem)
             : base(otherItem)
         {
-            if (otherItem is RegistryItem)
+            if (otherItem is RegistryItem registryItem)
             {
-                Visible = ((RegistryItem)otherItem).Visible;
+                Visible = registryItem.Visible;
             }
         }
 
         protected RegistryItem(BaseItem otherItem, Dictionary<BaseItem, BaseItem> oldNewItemsDict)
             : base(otherItem, oldNewItemsDict)
         {
-            if (otherItem is RegistryItem)
+            if (otherItem is RegistryItem registryItem)
             {
-                Visible = ((RegistryItem)otherItem).Visible;
+                Visible = registryItem.Visible;
             }
         }
 
@@ -65,11 +65,10 @@ namespace Teldetix.Ntable.Export {
             : base(tree)
         {
             IsMissing = savedRegistryItem.IsMissing;
-            var childs = savedRegistryItem.AllChildItems;
             // Keyed by skeleton instance; Add throws if AllChildItems yields the same skeleton
             // twice.
             var restoredItems = new Dictionary<ItemSkeleton, RegistryItem>();
-            foreach (ItemSkeleton child in childs)
+            foreach (ItemSkeleton child in savedRegistryItem.AllChildItems)
             {
                 RegistryItem current = null;
                 if (!child.IsMissing)

@@ -20,18 +20,18 @@ namespace Teldetix.Ntable.Export {
         {
             // Setting the flag after base construction also pushes it down onto any children the
             // base constructor copied.
-            if (otherItem is SourceItem)
+            if (otherItem is SourceItem sourceItem)
             {
-                CanBeAddedToExport = ((SourceItem)otherItem).CanBeAddedToExport;
+                CanBeAddedToExport = sourceItem.CanBeAddedToExport;
             }
         }
 
         protected SourceItem(BaseItem otherItem, Dictionary<BaseItem, BaseItem> oldNewItemsDict)
             : base(otherItem, oldNewItemsDict)
         {
-            if (otherItem is SourceItem)
+            if (otherItem is SourceItem sourceItem)
             {
-                CanBeAddedToExport = ((SourceItem)otherItem).CanBeAddedToExport;
+                CanBeAddedToExport = sourceItem.CanBeAddedToExport;
             }
         }
 

@@ -350,10 +350,10 @@ namespace Teldetix.Controls
             var source = PresentationSource.FromVisual(this) as HwndSource;
             switch (AddIn.OfficeProgramName)
             {
-                case "Word":
+                case Constants.OfficeProgramNames.Word:
                     source?.AddHook(MdiFormWndProcWord);
                     break;
-                case "Excel":
+                case Constants.OfficeProgramNames.Excel:
                     source?.AddHook(MdiFormWndProcExcel);
                     break;
             }
@@ -447,7 +447,7 @@ namespace Teldetix.Controls
         private void Word_RaiseTaskPaneGotFocusIfNeed()
         {
             // Raised at most once between two focus losses.
-            if (AddIn.OfficeProgramName == "Word" && _dontSkipGotFocus)
+            if (AddIn.OfficeProgramName == Constants.OfficeProgramNames.Word && _dontSkipGotFocus)
             {
                 Word_TaskPaneGotFocus?.Invoke();
                 _dontSkipGotFocus = false;

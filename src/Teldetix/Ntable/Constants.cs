@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 namespace Teldetix.Ntable
 {
     /// <summary>
-    /// Nn'tables constants, which are used only in Nn'tables code
+    /// N'table's constants, which are used only in N'table's code
     /// </summary>
     public class Constants : Teldetix.Constants
     {
@@ -145,17 +145,17 @@ namespace Teldetix.Ntable
                 /// <summary>
                 /// The expression part spans columns 1 to 4, from Type through Expression2.
                 /// </summary>
-                public const int FirstForExpressionPart = 1;
-                public const int LastForExpressionPart = 4;
+                public const int FirstForExpressionPart = Type;
+                public const int LastForExpressionPart = Expression2;
                 /// <summary>
-                /// Equals TableText (11), the last special column.
+                /// The last special column.
                 /// </summary>
-                public const int LastSpecial = 11;
+                public const int LastSpecial = TableText;
 
                 /// <summary>
-                /// Equals Code (10), so TableText is left out.
+                /// TableText is left out.
                 /// </summary>
-                public const int LastEssentialForTabulation = 10;
+                public const int LastEssentialForTabulation = Code;
 
                 /// <summary>
                 /// Columns that has to be removed when export
@@ -198,7 +198,7 @@ namespace Teldetix.Ntable
                 /// <summary>
                 /// Rows 1 to 8 make up the title block, ending at AbsPercentSign.
                 /// </summary>
-                public const int LastTitle = 8;
+                public const int LastTitle = AbsPercentSign;
 
                 /// <summary>
                 /// Last row to be removed when export
@@ -259,7 +259,7 @@ namespace Teldetix.Ntable
 			/// <summary>
 			/// Same limit as Table.Rows.MaxAllowable.
 			/// </summary>
-			public const int MaxAllowableRow = 100000;
+			public const int MaxAllowableRow = Table.Rows.MaxAllowable;
 
 			public const string ColumnXValue = "Yes";
 			public const string ColumnXName = "Valid?";

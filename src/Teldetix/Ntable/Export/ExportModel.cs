@@ -67,7 +67,7 @@ namespace Teldetix.Ntable.Export {
 		public void RefreshHeadersDropDownOptions() {
 			// Lists the non-blank project values, then "[page number]" as the last option.
 			PrintOptions.HeadersDropDownOptions = ExportParameters.InvariantProjectInfoItems.Select(i => i.Value).Where(i => !i.IsNullOrWhiteSpace())
-				.Concat(new[] {"[page number]"}).ToArray();
+				.Concat(new[] {Constants.Symbols.ExportPageNumberString}).ToArray();
 		}
 	}
 }

@@ -159,13 +159,13 @@ namespace Teldetix.Updates
                             $"Your current version: {AddIn.Version}{Environment.NewLine}The new version: {result.NewVersion}. Click here to install the update.",
                             ToolTipIcon.Info,
                             10000,
-                            () => ShowModel(result)));
+                            () => ShowUpdateDialog(result)));
             }
 
             return result;
         }
 
-        private static void ShowModel(UpdateValues result)
+        private static void ShowUpdateDialog(UpdateValues result)
         {
             var model = new UpdateModel();
             new UpdateDialog { Model = model }.Show();
